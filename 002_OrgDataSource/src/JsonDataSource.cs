@@ -1,0 +1,9 @@
+namespace OrgDataSource
+{
+   /// <summary>
+   /// Holds no members.
+   /// </summary>
+   internal  class JsonDataSource
+    {
+    }
+}
