@@ -38,9 +38,9 @@ namespace OrgDataSource
                            // a column matches.
                            if (!pi.CanWrite) continue;//判断此属性是否有Setter
                            object value = dr[tempName];//取出数据库的值
-                           // DBNull leaves the constructor default in place; a cell whose type
-                           // differs from the property type makes SetValue throw.
-                           if (value != DBNull.Value) pi.SetValue(t, value, null);//表中的该列有数据，那就把这个数据赋值到T的这个属性（列名=属性名）
+                           // DBNull leaves the constructor default in place; any other cell is
+                           // converted to the property type first ("True" to bool, Int64 to int).
+                           if (value != DBNull.Value) pi.SetValue(t, Convert.ChangeType(value, pi.PropertyType), null);//表中的该列有数据，那就把这个数据赋值到T的这个属性（列名=属性名）
                        }
                   }
                   ts.Add(t);//向对象中添加对象
