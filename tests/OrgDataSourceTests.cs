@@ -8,28 +8,20 @@ namespace LightChat.Tests
 {
     public class OrgDataSourceTests
     {
-        private static void DemoOrg()
-        {
-            TestDb.OrgTable(
-                new object[] { "100000", "华南集团", "False", "Root", "0", "0", 1 },
-                new object[] { "1", "营销1部", "False", "", "100000", "2", 2 },
-                new object[] { "zhanggang", "张刚", "True", "zhanggang", "1", "3", 3 },
-                new object[] { "wanghai", "王海", "True", "wanghai", "1", "3", 4 });
-        }
-
         [Fact]
         public void GetAllUsersReturnsTheEmployees()
         {
-            DemoOrg();
+            TestDb.Demo();
             List<OrgElement> users = new DbDataSource().GetAllUsers();
-            Assert.Equal(new[] { "zhanggang", "wanghai" }, users.Select(u => u.Username));
-            Assert.Equal("张刚", users[0].Name);
+            Assert.Equal(TestDb.DemoEmployees, users.Count);
+            Assert.Contains(users, u => u.Username == "zhanggang" && u.Name == "张刚");
+            Assert.DoesNotContain(users, u => u.Username == "Root");
         }
 
         [Fact]
         public void GetNameByUsernameFindsKnownAndNamesTheUnknown()
         {
-            DemoOrg();
+            TestDb.Demo();
             DbDataSource source = new DbDataSource();
             Assert.Equal("王海", source.GetNameByUsername("wanghai"));
             Assert.Equal("未知员工", source.GetNameByUsername("nobody"));
@@ -38,14 +30,16 @@ namespace LightChat.Tests
         [Fact]
         public void GetOrgStructReadsTypedColumns()
         {
-            DemoOrg();
+            TestDb.Demo();
             List<OrgElement> orgs = new DbDataSource().GetOrgStruct();
-            Assert.Equal(4, orgs.Count);
-            Assert.False(orgs[1].IsEmployee);
-            Assert.True(orgs[2].IsEmployee);
-            Assert.Equal(3, orgs[2].Sort);
-            Assert.Equal("1", orgs[2].parentID);
-            Assert.Equal("3", orgs[2].OrgType);
+            Assert.Equal(13 + TestDb.DemoEmployees, orgs.Count);
+            OrgElement root = orgs.Single(o => o.ID == "100000");
+            Assert.False(root.IsEmployee);
+            Assert.Equal("0", root.parentID);
+            OrgElement employee = orgs.Single(o => o.Username == "zhanggang");
+            Assert.True(employee.IsEmployee);
+            Assert.Equal("3", employee.OrgType);
+            Assert.Equal("zg", employee.SpPinyin);
         }
 
         private static DataTable Rows()

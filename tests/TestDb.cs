@@ -1,7 +1,9 @@
 using System;
-using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using LightChat.Dal;
 using OrgDataSource;
 using Xunit;
 
@@ -35,26 +37,27 @@ namespace LightChat.Tests
         }
 
         /// <summary>
-        /// An Org table with the columns CreateSaveTable.InitDB gives it, and the given rows:
-        /// id, name, isEmployee, username, parentID, orgType, sort.
+        /// A database as CreateSaveTable.InitDB makes it, with the demo organisation that it
+        /// imports in the background; made once and copied for each test.
         /// </summary>
-        public static void OrgTable(params object[][] rows)
+        public static void Demo()
         {
-            Fresh();
-            using (SQLiteConnection con = new SQLiteConnection("data source=d:/LightChat.db"))
-            using (SQLiteCommand cmd = con.CreateCommand())
+            if (!File.Exists("demo.db"))
             {
-                con.Open();
-                cmd.CommandText = "create table Org (autoid integer primary key autoincrement, id nvarchar, name nvarchar, isEmployee nvarchar, username nvarchar, parentID nvarchar, icon nvarchar, orgType nvarchar, sort int, fullPath nvarchar, email nvarchar, phone nvarchar, birthDay datetime, jionDate datetime, headImageURL nvarchar, signature nvarchar, location nvarchar, title nvarchar, spPinyin nvarchar, sex nvarchar)";
-                cmd.ExecuteNonQuery();
-                cmd.CommandText = "insert into Org (id, name, isEmployee, username, parentID, orgType, sort) values (@0, @1, @2, @3, @4, @5, @6)";
-                foreach (object[] row in rows)
-                {
-                    cmd.Parameters.Clear();
-                    for (int i = 0; i < row.Length; i++) cmd.Parameters.AddWithValue("@" + i, row[i]);
-                    cmd.ExecuteNonQuery();
-                }
+                Fresh();
+                CreateSaveTable.InitDB();
+                Stopwatch wait = Stopwatch.StartNew();
+                while (LoadTable.LoadUsers().Rows.Count < DemoEmployees && wait.Elapsed.TotalSeconds < 60) Thread.Sleep(100);
+                Assert.Equal(DemoEmployees, LoadTable.LoadUsers().Rows.Count);
+                File.Copy("d:/LightChat.db", "demo.db");
             }
+            Fresh();
+            File.Copy("demo.db", "d:/LightChat.db");
         }
+
+        /// <summary>
+        /// 6 surnames with 14 given names, and with 14 x 14 two-character given names.
+        /// </summary>
+        public const int DemoEmployees = 6 * 14 + 6 * 14 * 14;
     }
 }

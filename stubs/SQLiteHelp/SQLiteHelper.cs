@@ -15,6 +15,10 @@ namespace SQLiteHelp
         public SQLiteHelper(SQLiteCommand command)
         {
             cmd = command;
+            // Waits for another connection's write (such as InitDB's demo import) instead of
+            // failing at once with "database is locked".
+            cmd.CommandText = "pragma busy_timeout = 30000";
+            cmd.ExecuteNonQuery();
         }
 
         /// <summary>

@@ -289,7 +289,7 @@ namespace LightChat.Dal
                 //创建数据表
                 DataTable dt = new DataTable("Employee");
                 da.Fill(dt);
-                List<OrgDataSource.OrgElement> listUsers = LightChat.Utils.ConvertHelper<OrgDataSource.OrgElement>.ConvertToList(dt);
+                List<OrgDataSource.OrgElement> listUsers = OrgDataSource.ConvertHelper<OrgDataSource.OrgElement>.ConvertToList(dt);
                 foreach (OrgDataSource.OrgElement item in listUsers)
                 {
                     InsertOrg(item.Username, item.Name, "True", "3", "9999", item.SpPinyin, true, "2");

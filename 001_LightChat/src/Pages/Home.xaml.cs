@@ -16,6 +16,7 @@ using LightChat.Entity;
 using LightChat.Dal;
 using LightChat.Interface;
 using LightChat.Utils;
+using OrgDataSource;
 
 namespace LightChat.Pages
 {

@@ -1,0 +1,13 @@
+namespace LightChat.UI
+{
+    /// <summary>
+    /// 群聊会话
+    /// </summary>
+    public class MUCContact : LeftItem
+    {
+        public MUCContact(string bareJid, string name, string body, bool isNew = false)
+            : base(bareJid, name, body, isNew)
+        {
+        }
+    }
+}
