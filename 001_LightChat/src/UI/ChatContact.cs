@@ -1,3 +1,4 @@
+using System.Windows;
 using agsXMPP;
 
 namespace LightChat.UI
@@ -10,6 +11,11 @@ namespace LightChat.UI
         public ChatContact(Jid jid, string name, string body, bool isNew = false)
             : base(jid.Bare, name, body, isNew)
         {
+        }
+
+        protected override UIElement CreateRoom()
+        {
+            return new ChatRoom(JID, DisplayName);
         }
     }
 }

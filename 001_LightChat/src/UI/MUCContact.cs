@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace LightChat.UI
 {
     /// <summary>
@@ -8,6 +10,11 @@ namespace LightChat.UI
         public MUCContact(string bareJid, string name, string body, bool isNew = false)
             : base(bareJid, name, body, isNew)
         {
+        }
+
+        protected override UIElement CreateRoom()
+        {
+            return new MUChatRoom(JID, DisplayName);
         }
     }
 }

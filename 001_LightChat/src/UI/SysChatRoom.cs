@@ -5,7 +5,7 @@ namespace LightChat.UI
     /// </summary>
     public class SysChatRoom : RoomPanel
     {
-        public SysChatRoom(string jid, string body) : base(jid, jid)
+        public SysChatRoom(string jid, string body) : base(jid, jid, false)
         {
             SetBodyText(jid, body, false);
         }

@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace LightChat.UI
 {
     /// <summary>
@@ -8,6 +10,11 @@ namespace LightChat.UI
         public SysContact(string jid, string name, string body)
             : base(jid, name, body, false)
         {
+        }
+
+        protected override UIElement CreateRoom()
+        {
+            return new SysChatRoom(JID, Body);
         }
     }
 }
