@@ -1,8 +1,6 @@
-using agsXMPP;
 using agsXMPP.protocol.client;
 using LightChat.Dal;
 using LightChat.Utils;
-using LightChat.Xmpp;
 
 namespace LightChat.UI
 {
@@ -19,9 +17,7 @@ namespace LightChat.UI
 
         protected override void Send(string text)
         {
-            Message msg = new Message(new Jid(JID), MessageType.chat, text) { From = XmppStatic.SelfJID };
-            XmppStatic.xmppCon.Send(msg);
-            MessageParsing.SaveSendMessageToDB(msg);
+            SendAndStore(MessageType.chat, text);
             SetBodyText(SelfName, text, true);
         }
     }

@@ -25,9 +25,7 @@ namespace LightChat.UI
         /// </summary>
         protected override void Send(string text)
         {
-            Message msg = new Message(new Jid(JID), MessageType.groupchat, text) { From = XmppStatic.SelfJID };
-            XmppStatic.xmppCon.Send(msg);
-            MessageParsing.SaveSendMessageToDB(msg);
+            SendAndStore(MessageType.groupchat, text);
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
+using agsXMPP;
+using agsXMPP.protocol.client;
 using LightChat.Xmpp;
 
 namespace LightChat.UI
@@ -84,6 +86,16 @@ namespace LightChat.UI
 
         protected virtual void Send(string text)
         {
+        }
+
+        /// <summary>
+        /// Sends a message of the given type to this room's JID and stores it as sent.
+        /// </summary>
+        protected void SendAndStore(MessageType type, string text)
+        {
+            Message msg = new Message(new Jid(JID), type, text) { From = XmppStatic.SelfJID };
+            XmppStatic.xmppCon.Send(msg);
+            MessageParsing.SaveSendMessageToDB(msg);
         }
     }
 }
