@@ -199,6 +199,7 @@ namespace agsXMPP
                     if (OnIq != null) OnIq(this, iq);
                     if (iq.Type == IqType.result || iq.Type == IqType.error) IqGrabber.Answer(iq);
                     else if (iq.Type == IqType.get && iq.Query != null && iq.Query.Node.Name == DiscoInfo.Node.Name) AnswerDiscoInfo(iq);
+                    else if (iq.Type == IqType.get || iq.Type == IqType.set) AnswerUnavailable(iq);
                     break;
             }
         }
@@ -209,6 +210,18 @@ namespace agsXMPP
             XElement info = new XElement(DiscoInfo.Node);
             info.SetAttributeValue("node", (string)request.Query.Node.Attribute("node"));
             answer.Node.Add(info);
+            Send(answer);
+        }
+
+        /// <summary>
+        /// RFC 6120 8.2.3: every get and set is answered; one this stand-in does not handle gets
+        /// the error service-unavailable.
+        /// </summary>
+        private void AnswerUnavailable(IQ request)
+        {
+            IQ answer = new IQ(IqType.error) { Id = request.Id, To = request.From };
+            answer.Node.Add(new XElement(answer.Node.Name.Namespace + "error", new XAttribute("type", "cancel"),
+                new XElement(XName.Get("service-unavailable", "urn:ietf:params:xml:ns:xmpp-stanzas"))));
             Send(answer);
         }
 

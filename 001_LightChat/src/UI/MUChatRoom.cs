@@ -1,3 +1,4 @@
+using System.Xml.Linq;
 using agsXMPP;
 using agsXMPP.protocol.client;
 using LightChat.Dal;
@@ -13,7 +14,10 @@ namespace LightChat.UI
         public MUChatRoom(string roomJid, string text) : base(roomJid, text, true)
         {
             UIStatic.mucChatRoomWindow = this;
-            XmppStatic.xmppCon.Send(new Presence { To = new Jid(roomJid + "/" + XmppStatic.SelfJID.User) });
+            // XEP-0045: the MUC element in the presence is what makes it a request to enter the room.
+            Presence join = new Presence { To = new Jid(roomJid + "/" + XmppStatic.SelfJID.User) };
+            join.Node.Add(new XElement(XName.Get("x", "http://jabber.org/protocol/muc")));
+            XmppStatic.xmppCon.Send(join);
             // The room sends every message back to all occupants, the sender too, and that copy is
             // stored as received: the received rows are the whole conversation.
             ShowHistory(LoadTable.LoadMucMessage(roomJid, 50).Select("msgDirection = '1'"),
