@@ -118,6 +118,14 @@ namespace agsXMPP
             new Thread(Run) { IsBackground = true, Name = "XMPP " + Server }.Start();
         }
 
+        /// <summary>
+        /// Ends the connection: the reading thread stops and OnClose fires.
+        /// </summary>
+        public void Close()
+        {
+            if (stream != null) stream.Dispose();
+        }
+
         public void Send(Element element)
         {
             Write(element.ToString());

@@ -56,6 +56,12 @@ namespace LightChat.Pages
         //XMPP登录
         private void LoginXMPP()
         {
+            if (XmppStatic.xmppCon != null)
+            {
+                XmppStatic.xmppCon.OnLogin -= this.xmppCon_OnLogin;
+                XmppStatic.xmppCon.OnClose -= xmppCon_OnClose;
+                XmppStatic.xmppCon.Close();
+            }
             XmppStatic.xmppCon = new XmppClientConnection();
             XmppStatic.xmppCon.Server = Config.Server;
             XmppStatic.xmppCon.Username = tbxUsername.Text.Trim();
@@ -80,6 +86,8 @@ namespace LightChat.Pages
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                ModernDialog.ShowMessage(ex.Message, "提示", MessageBoxButton.OK);
+                BusyStop();
             }
         }
 
@@ -90,7 +98,9 @@ namespace LightChat.Pages
 
 
         private void UIChangeOnClose() {
-            UIStatic.mainHome.SetLogText("连接关闭");
+            BusyStop();
+            if (UIStatic.mainHome != null) UIStatic.mainHome.SetLogText("连接关闭");
+            else ModernDialog.ShowMessage("登录失败：连接已关闭。", "提示", MessageBoxButton.OK);
         }
 
         private void  xmppCon_OnLogin(object sender)
