@@ -224,11 +224,9 @@ namespace LightChat.Pages
             if (msg.Body != null)
             {
                 // Messages without a body, such as typing notices, are dropped before they reach
-                // the UI.
-                this.NewestMSG = msg;
-                // UIChangeOnMSG reads this field rather than a copy. If two messages arrive before
-                // the dispatcher runs, both calls handle the later one.
-                this.Dispatcher.BeginInvoke(new System.Action(this.UIChangeOnMSG), null);
+                // the UI. Each queued call sets NewestMSG to its own message before UIChangeOnMSG
+                // reads it, so messages arriving before the dispatcher runs are each handled once.
+                this.Dispatcher.BeginInvoke(new System.Action(() => { this.NewestMSG = msg; this.UIChangeOnMSG(); }), null);
             }
         }
 
@@ -409,6 +407,10 @@ namespace LightChat.Pages
                     {
                         itemsList.Add(new LightChat.UI.MUCContact(msg.From.Bare, msg.From.User, msg.Body.Length > 16 ? msg.Body.Substring(0, 15) : msg.Body, true));
                     }
+                }
+                if (msg.Type == MessageType.normal)
+                {
+                    itemsList.Add(new LightChat.UI.SysContact(msg.From.Bare, msg.From.Bare, msg.Body));
                 }
 
                 for (int i = 0; i < itemsListOld.Count; i++)
