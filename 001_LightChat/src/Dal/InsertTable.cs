@@ -276,16 +276,16 @@ namespace LightChat.Dal
         {
             try
             {
-                System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection("Server=203.0.113.10;Initial Catalog=openfire;User Id=user;Password=password;");
+                using System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection("Server=203.0.113.10;Initial Catalog=openfire;User Id=user;Password=password;");
                 cn.Open();
 
                 string sql = "SELECT username,name,phone,'your signature' as signature,'your location' as location,py as spPinyin,'2' as sex  " +
                                             "FROM ofuser";
                 //连接数据库io
-                System.Data.SqlClient.SqlCommand cmd = cn.CreateCommand();
+                using System.Data.SqlClient.SqlCommand cmd = cn.CreateCommand();
                 cmd.CommandText = sql;
 
-                System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter(cmd);
+                using System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter(cmd);
                 //创建数据表
                 DataTable dt = new DataTable("Employee");
                 da.Fill(dt);

@@ -29,9 +29,9 @@ namespace LightChat.Utils
 
                 if (ColorString.StartsWith("#"))
                 {
-                    // Alpha is always 255. Only characters 3 to 8 are read, so "#FF3298CC" gives
-                    // R=0x32, G=0x98, B=0xCC, and a string shorter than nine characters throws.
-                    tempColor.A = Convert.ToByte(255);
+                    // Characters 1 to 8 are read as AARRGGBB, so "#FF3298CC" gives A=0xFF, R=0x32,
+                    // G=0x98, B=0xCC, and a string shorter than nine characters throws.
+                    tempColor.A = Convert.ToByte("0x" + ColorString.Substring(1, 2), 16);
                     tempColor.R = Convert.ToByte("0x" + ColorString.Substring(3, 2), 16);
                     tempColor.G = Convert.ToByte("0x" + ColorString.Substring(5, 2), 16);
                     tempColor.B = Convert.ToByte("0x" + ColorString.Substring(7, 2), 16);

@@ -6,9 +6,9 @@ namespace LightChat.Utils
     {
         public static bool isDecimal(string input)
         {
-            // Optional sign, digits, then an optional part of one character followed by digits;
-            // null input throws.
-            string pattern = "^(-|\\+)?\\d+(.\\d+)?$";
+            // Optional sign, digits, then an optional decimal point followed by digits; null input
+            // throws.
+            string pattern = "^(-|\\+)?\\d+(\\.\\d+)?$";
             Regex reg = new Regex(pattern);
             return reg.IsMatch(input);
         }
