@@ -1,5 +1,5 @@
 // Stand-in for the outside SQLiteHelp helper library, which no package registry serves.
-// Written from its callers in 001_LightChat/src/Dal and 002_OrgDataSource/src/DbAccess.cs;
+// Written from its callers in LightChat/src/Dal and OrgDataSource/src/DbAccess.cs;
 // only the members they call, working on the open connection of the command it is given.
 using System.Collections.Generic;
 using System.Data;
