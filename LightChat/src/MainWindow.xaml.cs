@@ -35,7 +35,7 @@ namespace LightChat
         /// Each call appends five more links, so a second call duplicates them. The order of adding
         /// sets the tab order.
         /// </summary>
-        public void SetHomeTabText()
+        public void AddHomeTabLinks()
         {
             Link tabContactHome = new Link();
             tabContactHome.DisplayName = "Contact";

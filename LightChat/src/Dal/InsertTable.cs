@@ -272,7 +272,7 @@ namespace LightChat.Dal
             #endregion
         }
 
-        public static void InstallSYTAZO()
+        public static void InstallOpenfireUsers()
         {
             try
             {

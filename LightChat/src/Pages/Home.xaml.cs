@@ -26,7 +26,7 @@ namespace LightChat.Pages
         private IQ NewestIQ;
         private Message NewestMSG;
 
-        private int testClikTimes = 0;
+        private int testClickTimes = 0;
         private List<ILeftItem> itemsList;
         private List<ILeftItem> itemsListOld;
 
@@ -281,9 +281,9 @@ namespace LightChat.Pages
         /// <summary>
         /// Copies the list and refills it so the ListView redraws. The items stay the same.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void RefreshButton_Click(object sender, RoutedEventArgs e)
         {
-            testClikTimes++;
+            testClickTimes++;
 
             itemsListOld = new List<ILeftItem>();
             for (int i = 0; i < itemsList.Count; i++)
@@ -300,7 +300,7 @@ namespace LightChat.Pages
 
         }
 
-        private void Button1_Click(object sender, RoutedEventArgs e)
+        private void ClearButton_Click(object sender, RoutedEventArgs e)
         {
             if (itemsList != null) itemsList.Clear();
             if (itemsListOld != null) itemsListOld.Clear();

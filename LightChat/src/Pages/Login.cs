@@ -115,7 +115,7 @@ namespace LightChat.Pages
             btnLogin.IsEnabled = false;
             UIStatic.mainWindow.SetBussTabText("Work");
             UIStatic.mainWindow.SetHomeTabText("Chat");
-            UIStatic.mainWindow.SetHomeTabText();
+            UIStatic.mainWindow.AddHomeTabLinks();
             UIStatic.mainWindow.ContentSource = new Uri("/Pages/Home.xaml", UriKind.Relative);
             BusyStop();
             //获取页签

@@ -17,7 +17,7 @@ namespace LightChat.Utils
         /// 
         ///  + 如果为空，返回黑色
         /// 
-        public static Color FormString(string ColorString)
+        public static Color FromString(string ColorString)
         {
             // Null or empty input gives opaque black; other strings without a leading '#' give the
             // default all-zero Color.

@@ -34,13 +34,13 @@ namespace LightChat.Utils
         /// The duration here is in milliseconds, unlike the fade helpers. This starts at once and
         /// returns nothing.
         /// </summary>
-        public static void AnimateMoveLeft(Control control, double from, double to, double miliseconds)
+        public static void AnimateMoveLeft(Control control, double from, double to, double milliseconds)
         {
             var moveDoubleAnimation = new DoubleAnimation()
             {
                 From = from,
                 To = to,
-                Duration = new Duration(TimeSpan.FromMilliseconds(miliseconds))
+                Duration = new Duration(TimeSpan.FromMilliseconds(milliseconds))
             };
             var translateTransform = new TranslateTransform();
             // This replaces any RenderTransform the control already has.

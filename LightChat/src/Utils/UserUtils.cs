@@ -19,7 +19,7 @@ namespace LightChat.Utils
             return fullJid.Substring(0, fullJid.IndexOf('/'));
         }
 
-        public static string GetResouceByFullJID(string fullJid)
+        public static string GetResourceByFullJID(string fullJid)
         {
             // Keeps the leading slash: "user@host/pc" gives "/pc".
             return fullJid.Substring(fullJid.IndexOf('/'));

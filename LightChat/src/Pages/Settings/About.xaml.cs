@@ -13,10 +13,10 @@ namespace LightChat.Pages.Settings
 
             // Added after InitializeComponent, because the container exists only then. Start runs
             // once it is in the tree.
-            var captueLabel = new LightChat.UI.Kaleidoscope();
-            this.container.Children.Add(captueLabel);
+            var kaleidoscope = new LightChat.UI.Kaleidoscope();
+            this.container.Children.Add(kaleidoscope);
 
-            captueLabel.Start();
+            kaleidoscope.Start();
 
             this.tbkTitle.Text = "LightChat v" + Config.Version;
             // Insert code required on object creation below this point.

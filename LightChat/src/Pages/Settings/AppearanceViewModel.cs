@@ -22,7 +22,7 @@ namespace LightChat.Pages.Settings
 
         public AppearanceViewModel()
         {
-            AccentColors = accentColorStrings.Select(RGButils.FormString).ToList();
+            AccentColors = accentColorStrings.Select(RGButils.FromString).ToList();
         }
 
         public List<Color> AccentColors { get; private set; }
