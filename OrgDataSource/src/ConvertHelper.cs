@@ -21,7 +21,6 @@ namespace OrgDataSource
             {
                // An empty table yields an empty list, never null.
                List<T> ts = new List<T>();
-               Type type = typeof(T); //获取T的类型定义信息 
                string tempName = string.Empty;
 
                foreach (DataRow dr in dt.Rows)

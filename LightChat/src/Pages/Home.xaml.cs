@@ -330,7 +330,7 @@ namespace LightChat.Pages
                     {
                         // Entries are matched on the bare JID, so messages from different
                         // resources of one user share one entry.
-                        if (((LightChat.UI.ChatContact)itemsList[i]).JID == msg.From.Bare)
+                        if (itemsList[i].JID == msg.From.Bare)
                         {
                             // The extra true argument is passed only when this sender's
                             // conversation is not the open one.
@@ -353,7 +353,7 @@ namespace LightChat.Pages
                     }
                     if (itemsList[i].GetType() == typeof(LightChat.UI.MUCContact))
                     {
-                        if (((LightChat.UI.MUCContact)itemsList[i]).JID == msg.From.Bare)
+                        if (itemsList[i].JID == msg.From.Bare)
                         {
                             if (XmppStatic.SelectedJID != msg.From.Bare)
                             {
@@ -371,7 +371,7 @@ namespace LightChat.Pages
                     }
                     if (itemsList[i].GetType() == typeof(LightChat.UI.SysContact))
                     {
-                        if (((LightChat.UI.SysContact)itemsList[i]).JID == msg.From.Bare)
+                        if (itemsList[i].JID == msg.From.Bare)
                         {
                             // System entries show the full body with no shortening.
                             itemsList[i] = (new LightChat.UI.SysContact(msg.From.Bare, msg.From.Bare, msg.Body));

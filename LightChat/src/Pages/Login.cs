@@ -38,7 +38,6 @@ namespace LightChat.Pages
             this.Dispatcher.BeginInvoke(new Action(BusyRun), null);
             if (tbxUsername.Text.Trim() == "")
             {
-                ModernProgressRing aa = new ModernProgressRing();
                 ModernDialog.ShowMessage("注意：您的账户名未填写。", "提示", MessageBoxButton.OK);
                 BusyStop();
             }
@@ -73,7 +72,7 @@ namespace LightChat.Pages
             XmppStatic.xmppCon.AutoRoster = Config.AutoRoster;
             XmppStatic.xmppCon.AutoResolveConnectServer = Config.AutoResolveConnectServer;
             XmppStatic.xmppCon.UseStartTLS = true;
-            XmppStatic.xmppCon.ClientVersion = "1.0";
+            XmppStatic.xmppCon.ClientVersion = Config.Version;
             XmppStatic.xmppCon.Capabilities.Node="http://www.solmeto.example/caps";
             SetDiscoInfo();
             try

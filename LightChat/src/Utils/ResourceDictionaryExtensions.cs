@@ -10,9 +10,7 @@ namespace LightChat.Utils
         {
             // A missing key yields null, which fails the cast for value types; a stored value of
             // another type throws InvalidCastException.
-            ResultType item;
-            item = (ResultType)target[name];
-            return item;
+            return (ResultType)target[name];
         }
     }
 }
