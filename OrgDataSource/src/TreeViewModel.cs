@@ -212,7 +212,7 @@ namespace OrgDataSource
     int k=1;
 
     // Three-character names combine one surname with two given-name characters, e.g. 张 + 刚 + 海
-    // gives 张刚海 with username zhanggangha i.
+    // gives 张刚海 with username zhangganghai.
     foreach (KeyValuePair<string, string> family in dicFamName)
     {
         foreach (KeyValuePair<string, string> name in dicName)
